@@ -1,5 +1,52 @@
 namespace jiraextension.com.atlassian.jira
 {
+   /// <summary>
+   /// SOAP client of the Jira SOAP v2 service (RPC/encoded), with the calls the extension makes.
+   /// </summary>
+   [System.Web.Services.WebServiceBindingAttribute(Name = "jirasoapservice-v2SoapBinding", Namespace = "http://soap.rpc.jira.atlassian.com")]
+   public partial class JiraSoapServiceService : System.Web.Services.Protocols.SoapHttpClientProtocol
+   {
+      [System.Web.Services.Protocols.SoapRpcMethodAttribute("", RequestNamespace = "http://soap.rpc.jira.atlassian.com", ResponseNamespace = "http://soap.rpc.jira.atlassian.com")]
+      [return: System.Xml.Serialization.SoapElementAttribute("loginReturn")]
+      public string login(string in0, string in1)
+      {
+         object[] results = this.Invoke("login", new object[] { in0, in1 });
+         return ((string)(results[0]));
+      }
+
+      [System.Web.Services.Protocols.SoapRpcMethodAttribute("", RequestNamespace = "http://soap.rpc.jira.atlassian.com", ResponseNamespace = "http://soap.rpc.jira.atlassian.com")]
+      [return: System.Xml.Serialization.SoapElementAttribute("logoutReturn")]
+      public bool logout(string in0)
+      {
+         object[] results = this.Invoke("logout", new object[] { in0 });
+         return ((bool)(results[0]));
+      }
+
+      [System.Web.Services.Protocols.SoapRpcMethodAttribute("", RequestNamespace = "http://soap.rpc.jira.atlassian.com", ResponseNamespace = "http://soap.rpc.jira.atlassian.com")]
+      [return: System.Xml.Serialization.SoapElementAttribute("getIssueReturn")]
+      public RemoteIssue getIssue(string in0, string in1)
+      {
+         object[] results = this.Invoke("getIssue", new object[] { in0, in1 });
+         return ((RemoteIssue)(results[0]));
+      }
+
+      [System.Web.Services.Protocols.SoapRpcMethodAttribute("", RequestNamespace = "http://soap.rpc.jira.atlassian.com", ResponseNamespace = "http://soap.rpc.jira.atlassian.com")]
+      [return: System.Xml.Serialization.SoapElementAttribute("getStatusesReturn")]
+      public RemoteStatus[] getStatuses(string in0)
+      {
+         object[] results = this.Invoke("getStatuses", new object[] { in0 });
+         return ((RemoteStatus[])(results[0]));
+      }
+
+      [System.Web.Services.Protocols.SoapRpcMethodAttribute("", RequestNamespace = "http://soap.rpc.jira.atlassian.com", ResponseNamespace = "http://soap.rpc.jira.atlassian.com")]
+      [return: System.Xml.Serialization.SoapElementAttribute("updateIssueReturn")]
+      public RemoteIssue updateIssue(string in0, string in1, RemoteFieldValue[] in2)
+      {
+         object[] results = this.Invoke("updateIssue", new object[] { in0, in1, in2 });
+         return ((RemoteIssue)(results[0]));
+      }
+   }
+
    [System.Xml.Serialization.SoapTypeAttribute("RemoteComment", "http://beans.soap.rpc.jira.atlassian.com")]
    public partial class RemoteComment
    {
