@@ -7,7 +7,6 @@ namespace Codice.Client.Extension
     [Flags]
     public enum ExtensionCapabilities
     {
-        None = 0,
         AddButtons = 1,
         DisplayTaskStatus = 2,
         LogTaskOnCheckin = 4
@@ -47,18 +46,12 @@ namespace Codice.Client.Extension
     {
         public CmExtensionException(string key) : base(key)
         {
-            Key = key;
         }
 
         public CmExtensionException(string key, string value)
             : base(string.Format("{0}: {1}", key, value))
         {
-            Key = key;
-            Value = value;
         }
-
-        public string Key { get; private set; }
-        public string Value { get; private set; }
     }
 
     public interface ITestConnection

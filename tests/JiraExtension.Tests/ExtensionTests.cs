@@ -111,6 +111,7 @@ namespace Codice.Client.Extension.Tests
         [Fact]
         public void CheckinContinuesEachLogInItsFormat()
         {
+            mEnv.CustomFieldId = "customfield_10010";
             JiraExtension extension = mEnv.LoadExtension("");
             string plain = ReadLog("PRJ-102");
             string v1 = ReadLog("PRJ-103");

@@ -19,6 +19,7 @@ namespace Codice.Client.Extension.Tests
         public readonly string Folder;
         public readonly int Port;
         public string HttpUrl;
+        public string CustomFieldId = "10010";
         public readonly StringWriter ServerLog = new StringWriter();
         public JiraSoapServer Server;
 
@@ -49,7 +50,7 @@ namespace Codice.Client.Extension.Tests
             File.WriteAllText(Path.Combine(Folder, "jiraextension.conf"),
                 "<JiraExtensionConfiguration><BranchPrefix>scm</BranchPrefix>" +
                 "<HttpUrl>" + HttpUrl + "</HttpUrl><User>dev</User><Password>" + password + "</Password>" +
-                "<ProjectKey>" + projectKey + "</ProjectKey><CustomFieldId>10010</CustomFieldId>" +
+                "<ProjectKey>" + projectKey + "</ProjectKey><CustomFieldId>" + CustomFieldId + "</CustomFieldId>" +
                 extra + "</JiraExtensionConfiguration>");
         }
 
