@@ -147,7 +147,7 @@ namespace JiraServer
                     case "getIssue":
                         CheckToken(call);
                         XmlElement issue = FindIssue(Param(call, "in1").InnerText);
-                        mLog.WriteLine("getIssue {0}", Field(issue, "key").InnerText);
+                        mLog.WriteLine("getIssue {0}", FirstElement(issue, "key").InnerText);
                         WriteIssue(w, returnName, issue);
                         return;
 
@@ -187,12 +187,12 @@ namespace JiraServer
             }
             else
             {
-                field = Field(issue, id);
+                field = FirstElement(issue, id);
                 if (field == null || id == "id" || id == "key")
                     throw new Exception("Field cannot be updated: " + id);
                 field.InnerText = string.Join(",", values.ToArray());
             }
-            mLog.WriteLine("updateIssue {0}: {1} = {2}", Field(issue, "key").InnerText, id,
+            mLog.WriteLine("updateIssue {0}: {1} = {2}", FirstElement(issue, "key").InnerText, id,
                 string.Join(",", values.ToArray()).Replace("\r", "\\r").Replace("\n", "\\n"));
         }
 
@@ -277,15 +277,10 @@ namespace JiraServer
         {
             foreach (XmlElement issue in mData.SelectNodes("/jira/issue"))
             {
-                if (Field(issue, "key").InnerText == key)
+                if (FirstElement(issue, "key").InnerText == key)
                     return issue;
             }
             throw new Exception("Issue Does Not Exist: " + key);
-        }
-
-        static XmlElement Field(XmlElement issue, string name)
-        {
-            return FirstElement(issue, name);
         }
 
         static XmlElement Param(XmlElement call, string name)
