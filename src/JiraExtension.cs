@@ -371,10 +371,10 @@ namespace Codice.Client.Extension
         private string AddCheckinLog(string current, PlasticChangeset plasticChangeset)
         {
             if (plasticChangeset == null)
-                return string.Empty;
+                return current;
 
             if (plasticChangeset.Items == null || plasticChangeset.Items.Length == 0)
-                return string.Empty;
+                return current;
 
             mLog.DebugFormat("Logging changeset {0} with {1} items in html-v1 format",
                 plasticChangeset.Id, plasticChangeset.Items.Length);
@@ -452,10 +452,10 @@ namespace Codice.Client.Extension
             PlasticChangeset plasticChangeset)
         {
             if (plasticChangeset == null)
-                return string.Empty;
+                return current;
 
             if (plasticChangeset.Items == null || plasticChangeset.Items.Length == 0)
-                return string.Empty;
+                return current;
 
             mLog.DebugFormat("Logging changeset {0} with {1} items in html-v2 format",
                 plasticChangeset.Id, plasticChangeset.Items.Length);
@@ -496,11 +496,11 @@ namespace Codice.Client.Extension
         private string GetPlainTextLog(string current, PlasticChangeset plasticChangeset)
         {
             if (plasticChangeset == null)
-                return string.Empty;
+                return current;
 
             if (plasticChangeset.Items == null || 
                 plasticChangeset.Items.Length == 0)
-                return string.Empty;
+                return current;
 
             mLog.DebugFormat("Logging changeset {0} with {1} items in plain text",
                 plasticChangeset.Id, plasticChangeset.Items.Length);

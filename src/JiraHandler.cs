@@ -238,7 +238,7 @@ namespace Codice.Client.Extension
         public void UpdateTask(string key, RemoteFieldValue[] values)
         {
             // Unlike the reads, an update always gets a fresh token first. DoUpdateTask logs its
-            // errors instead of throwing, so the caller cannot tell whether the update failed.
+            // errors and throws them on, so the caller sees a failed update.
             GetLoginToken();
             DoUpdateTask(key, values);
         }
@@ -263,6 +263,7 @@ namespace Codice.Client.Extension
             {
                 mLog.ErrorFormat("JiraExtension: {0}", e.Message);
                 mLog.DebugFormat("JiraExtension: stack trace: \r\n{0}", e.StackTrace);
+                throw;
             }
         }
 

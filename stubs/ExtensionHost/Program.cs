@@ -13,7 +13,7 @@ namespace ExtensionHost
     class Program
     {
         const string Usage = "usage: ExtensionHost.exe load | tasks ID... | open ID | branch FULLBRANCH" +
-            " | newbranch KEY | checkin FULLBRANCH CSETID OWNER REPOSITORY COMMENT ITEM... | settings | splash";
+            " | newbranch KEY | checkin FULLBRANCH CSETID OWNER REPOSITORY COMMENT [ITEM...] | settings | splash";
 
         [STAThread]
         static int Main(string[] args)
@@ -98,7 +98,7 @@ namespace ExtensionHost
                     return 0;
 
                 case "checkin":
-                    if (args.Length < 7)
+                    if (args.Length < 6)
                         break;
                     PlasticChangeset cset = new PlasticChangeset();
                     cset.Id = long.Parse(args[2]);

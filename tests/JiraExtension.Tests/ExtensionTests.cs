@@ -116,7 +116,12 @@ namespace Codice.Client.Extension.Tests
             string plain = ReadLog("PRJ-102");
             string v1 = ReadLog("PRJ-103");
             string v2 = ReadLog("PRJ-104");
+            PlasticChangeset noItems = Changeset();
+            noItems.Items = new PlasticItem[0];
 
+            extension.LogCheckin("/main/scm102", "main", null);
+            extension.LogCheckin("/main/scm103", "main", noItems);
+            extension.LogCheckin("/main/scm104", "main", noItems);
             extension.LogCheckin("/main/scm102", "main", Changeset());
             extension.LogCheckin("/main/scm103", "main", Changeset());
             extension.LogCheckin("/main/scm104", "main", Changeset());
