@@ -146,7 +146,7 @@ namespace Codice.Client.Extension
         /// Removes leading zeros from the issue number: "PRJ-007" becomes "PRJ-7", and "PRJ-000"
         /// becomes "PRJ-". A key with no dash or several dashes is returned unchanged.
         /// </summary>
-        public static string GetKeyWithoutTrailingZeroes(string issueKey)
+        public static string GetKeyWithoutLeadingZeroes(string issueKey)
         {
             string []issueElement = issueKey.Split( '-' );
 
@@ -177,7 +177,7 @@ namespace Codice.Client.Extension
             if( dashPos == -1 )
                 return string.Format( "{0}-{1}", mConfig.ProjectKey, issue.Trim() );
 
-            string potentialIssue = GetKeyWithoutTrailingZeroes( issue );
+            string potentialIssue = GetKeyWithoutLeadingZeroes( issue );
 
             return potentialIssue;
         }

@@ -52,9 +52,9 @@ namespace Codice.Client.Extension.Tests
         [Fact]
         public void KeyLosesLeadingZeroesOfItsNumberOnly()
         {
-            Assert.Equal("PRJ-7", JiraExtension.GetKeyWithoutTrailingZeroes("PRJ-007"));
-            Assert.Equal("PRJ-100", JiraExtension.GetKeyWithoutTrailingZeroes("PRJ-100"));
-            Assert.Equal("A-B-007", JiraExtension.GetKeyWithoutTrailingZeroes("A-B-007"));
+            Assert.Equal("PRJ-7", JiraExtension.GetKeyWithoutLeadingZeroes("PRJ-007"));
+            Assert.Equal("PRJ-100", JiraExtension.GetKeyWithoutLeadingZeroes("PRJ-100"));
+            Assert.Equal("A-B-007", JiraExtension.GetKeyWithoutLeadingZeroes("A-B-007"));
         }
 
         public void Dispose()
