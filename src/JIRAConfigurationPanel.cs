@@ -508,19 +508,19 @@ namespace Codice.Client.Extension
         {
             base.SetConfiguration(configuration);
 
-            JiraExtensionConfiguration configuration_ = configuration as JiraExtensionConfiguration;
+            JiraExtensionConfiguration jiraConfiguration = configuration as JiraExtensionConfiguration;
             // For any other configuration type, only the base fields are applied and these text
             // boxes keep their current values.
-            if (configuration_ == null)
+            if (jiraConfiguration == null)
                 return;
 
             // Each assignment raises TextChanged, so loading a configuration also reports it as
             // dirty.
-            serverTextbox.Text = configuration_.HttpUrl;
-            userTextBox.Text = configuration_.User;
-            passwordTextBox.Text = GetDecryptedPassword(configuration_.Password);
-            projectKeyTextBox.Text = configuration_.ProjectKey;
-            customFieldIDTextbox.Text = configuration_.CustomFieldId;
+            serverTextbox.Text = jiraConfiguration.HttpUrl;
+            userTextBox.Text = jiraConfiguration.User;
+            passwordTextBox.Text = GetDecryptedPassword(jiraConfiguration.Password);
+            projectKeyTextBox.Text = jiraConfiguration.ProjectKey;
+            customFieldIDTextbox.Text = jiraConfiguration.CustomFieldId;
         }
 
         /// <summary>
